@@ -52,6 +52,7 @@ public class GameController : MonoBehaviour
 
     public void WaypointPassed(Transform nextWaypointPosition)
     {
+        this.SetTarget(nextWaypointPosition);
     }
 
     public void LastWaypointPassed()
@@ -66,6 +67,7 @@ public class GameController : MonoBehaviour
 
     public void EnemyFinished()
     {
+        this._enemyFinishedCount++;
     }
 
     private float GetStarsCount()
