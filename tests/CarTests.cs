@@ -164,7 +164,12 @@ public class CarTests : SceneTest
         wheel.rpm = -300;
         EngineLoop.Start();
         EngineLoop.Step();
+        engine.isAutomaticGearBox = false;
         wheel.rpm = -100;
+        EngineLoop.Step();
+        Assert.Equal(-60, wheel.motorTorque, 3);
+
+        engine.isAutomaticGearBox = true;
         EngineLoop.Step();
         Assert.Equal(-100, wheel.motorTorque, 3);
 
@@ -203,8 +208,9 @@ public class CarTests : SceneTest
         EngineLoop.Step();
         Assert.InRange(NeedleAngle(meter), 25.2f, 31.3f);
 
-        meter.engine = Engine(meter.wheel);
-        meter.wheel.rpm = -1000;
+        var engineWheel = new GameObject("Driven wheel").AddComponent<WheelCollider>();
+        engineWheel.rpm = -1000;
+        meter.engine = Engine(engineWheel);
         EngineLoop.Step();
         Assert.InRange(NeedleAngle(meter), 86.9f, 93.1f);
     }
