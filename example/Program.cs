@@ -110,7 +110,6 @@ public class RaceScene
     public static GameObject Child(string name, Transform parent, float z)
     {
         var child = new GameObject(name);
-        child.AddComponent<Collider>();
         child.transform.parent = parent;
         child.transform.position = new Vector3(0, 0, z);
         return child;
