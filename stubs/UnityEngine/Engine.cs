@@ -88,11 +88,8 @@ namespace UnityEngine
         // Awake on the behaviours of active objects.
         public static void Start()
         {
-            foreach (var gameObject in Scene.ToArray().Where(o => o.activeInHierarchy))
-            {
-                foreach (var behaviour in gameObject.components.OfType<MonoBehaviour>().ToArray())
-                    behaviour.Awaken();
-            }
+            foreach (var behaviour in ActiveBehaviours())
+                behaviour.Awaken();
         }
 
         // One fixed step of Time.deltaTime.
@@ -113,14 +110,14 @@ namespace UnityEngine
 
         private static void Send(string message, Func<MonoBehaviour, bool> when)
         {
-            foreach (var gameObject in Scene.ToArray())
-            {
-                foreach (var behaviour in gameObject.components.OfType<MonoBehaviour>().ToArray())
-                {
-                    if (gameObject.activeInHierarchy && behaviour.enabled && when(behaviour))
-                        behaviour.Message(message);
-                }
-            }
+            foreach (var behaviour in ActiveBehaviours().Where(b => b.enabled && when(b)))
+                behaviour.Message(message);
+        }
+
+        // Whether an object is active is asked as the walk reaches it, as earlier calls may change it.
+        private static IEnumerable<MonoBehaviour> ActiveBehaviours()
+        {
+            return Scene.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>().ToArray());
         }
     }
 }
