@@ -4,7 +4,7 @@ public class CrashSoundController: MonoBehaviour {
 
     public AudioClip[] CrashSounds;
 
-    public void PlayChrashSound()
+    public void PlayCrashSound()
     {
         // Integer Range excludes the upper bound, so every clip can be picked; an empty array
         // makes the index invalid.
@@ -14,6 +14,6 @@ public class CrashSoundController: MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
-        PlayChrashSound();
+        PlayCrashSound();
     }
 }

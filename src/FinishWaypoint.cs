@@ -10,7 +10,7 @@ public class FinishWaypoint : MonoBehaviour
         // Only colliders tagged Enemy count, so the player passing through does nothing.
         if ("Enemy".Equals(other.gameObject.tag))
         {
-            LevelController.EnemyFinihsed();
+            LevelController.EnemyFinished();
         }
     }
 }

@@ -72,7 +72,7 @@ public class LevelController : MonoBehaviour
         }
     }
 
-    public void EnemyFinihsed()
+    public void EnemyFinished()
     {
         this.GameController.EnemyFinished();
     }

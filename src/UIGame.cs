@@ -36,7 +36,7 @@ public class UIGame : MonoBehaviour
         // The panel is shown first: its first activation runs WinnerStarsController.Awake, which
         // turns every star off.
         CompletePanel.SetActive(true);
-        WinnerStarsController.SetStarts(stars);
+        WinnerStarsController.SetStars(stars);
         Time.timeScale = 0;
     }
 

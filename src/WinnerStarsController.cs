@@ -12,7 +12,7 @@ public class WinnerStarsController : MonoBehaviour
         }
     }
 
-    public void SetStarts(int starsCount)
+    public void SetStars(int starsCount)
     {
         foreach (var star in Stars)
         {

@@ -184,11 +184,11 @@ public class RaceTests : SceneTest
     {
         var stars = Hud.WinnerStarsController;
         Hud.CompletePanel.SetActive(true);
-        stars.SetStarts(0);
+        stars.SetStars(0);
         Assert.Equal(0, StarsLit);
-        stars.SetStarts(2);
+        stars.SetStars(2);
         Assert.Equal(new[] { true, true, false }, stars.Stars.Select(star => star.activeSelf));
-        stars.SetStarts(5);
+        stars.SetStars(5);
         Assert.Equal(3, StarsLit);
     }
 }
