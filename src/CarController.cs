@@ -54,8 +54,7 @@ public class CarController : MonoBehaviour
         //compute velocity along vectors
         float dot = Vector3.Dot(_carControl.rigidbody.velocity, _carControl.transform.forward);
         float dot2 = Vector3.Dot(_carControl.rigidbody.velocity, _carControl.transform.right);
-        Vector3 angularVelocity = _carControl.rigidbody.angularVelocity;
-        float curMagnitude = angularVelocity.magnitude;
+        float curMagnitude = _carControl.rigidbody.angularVelocity.magnitude;
 
         float dot_sqrd = dot * dot;
         float dot2_sqrd = dot2 * dot2;

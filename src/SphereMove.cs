@@ -36,8 +36,6 @@ public class SphereMove : MonoBehaviour
 
     private void FixedUpdate()
     {
-        var steerAngle = CrossPlatformInputManager.GetAxis("Horizontal");
-
         // The axis is reset every physics step and then overridden by held buttons; throttle is
         // applied last, so it wins when both are held.
         _yAxis.Update(0);
@@ -92,8 +90,7 @@ public class SphereMove : MonoBehaviour
         // backwards.
         float forwardSpeed = Vector3.Dot(Car.rigidbody.velocity, Car.transform.forward);
         float sideSpeed = Vector3.Dot(Car.rigidbody.velocity, Car.transform.right);
-        var a = Car.rigidbody.angularVelocity;
-        var angularSpeed = a.magnitude;
+        var angularSpeed = Car.rigidbody.angularVelocity.magnitude;
         float forwardSpeed2 = forwardSpeed*forwardSpeed;
         float sideSpeed2 = sideSpeed*sideSpeed;
         float motor = 0f;
