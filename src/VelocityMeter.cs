@@ -4,7 +4,7 @@ public class VelocityMeter : MonoBehaviour {
     public GameObject meterArrow;
     public float minAngle;
     public float maxAngle;
-    private float _valuePerDegree;
+    private float _degreesPerValue;
 
     public float MaxVelocity;
     
@@ -16,7 +16,7 @@ public class VelocityMeter : MonoBehaviour {
     void Start()
     {
         // Degrees per unit of speed: a 0..270 dial with MaxVelocity 180 gives 1.5.
-        this._valuePerDegree = (maxAngle - minAngle) / this.MaxVelocity;
+        this._degreesPerValue = (maxAngle - minAngle) / this.MaxVelocity;
     }
     
     void FixedUpdate()
@@ -29,7 +29,7 @@ public class VelocityMeter : MonoBehaviour {
                 // Wheel surface speed in km/h, scaled by the wheel's world scale.
                 float v = wheel.rpm * wheel.radius * 2f * 3.14f * 60f / 1000 * wheel.transform.lossyScale.y;
                 v = Mathf.Abs(v);
-                ang = v * this._valuePerDegree + minAngle;
+                ang = v * this._degreesPerValue + minAngle;
             }
 
             // A set engine overrides the wheel, its value taken as a fraction of the dial.
