@@ -52,12 +52,12 @@ public class CarController : MonoBehaviour
         if (_carControl == null)
             Debug.LogError("CarControl component is not specified.");
         //compute velocity along vectors
-        float dot = Vector3.Dot(_carControl.rigidbody.velocity, _carControl.transform.forward);
-        float dot2 = Vector3.Dot(_carControl.rigidbody.velocity, _carControl.transform.right);
-        float curMagnitude = _carControl.rigidbody.angularVelocity.magnitude;
+        float forwardSpeed = Vector3.Dot(_carControl.rigidbody.velocity, _carControl.transform.forward);
+        float sideSpeed = Vector3.Dot(_carControl.rigidbody.velocity, _carControl.transform.right);
+        float angularSpeed = _carControl.rigidbody.angularVelocity.magnitude;
 
-        float dot_sqrd = dot * dot;
-        float dot2_sqrd = dot2 * dot2;
+        float forwardSpeed2 = forwardSpeed * forwardSpeed;
+        float sideSpeed2 = sideSpeed * sideSpeed;
 
         float motorInput = 0;
         float brakeInput = 0;
@@ -68,7 +68,7 @@ public class CarController : MonoBehaviour
         {
             // GEARSPEEDMIN is compared with the squared forward speed here, so below about 0.45
             // counts as stopped (0.4 squared is 0.16).
-            if (dot_sqrd < GEARSPEEDMIN && throttle == 0 && brake == 0)
+            if (forwardSpeed2 < GEARSPEEDMIN && throttle == 0 && brake == 0)
             {
                 brakeRelease = true;
                 _carControl.gearInput = 0;
@@ -78,21 +78,21 @@ public class CarController : MonoBehaviour
             {
                 // Gear follows the pedal only when nearly stopped; while rolling it changes only
                 // if sideways and spin speeds are also low.
-                if (dot_sqrd < GEARSPEEDMIN)
+                if (forwardSpeed2 < GEARSPEEDMIN)
                 {
                     if (brake > 0) _carControl.gearInput = -1;
                     if (throttle > 0) _carControl.gearInput = 1;
                 }
                 else
                     //ok, we're rolling, let's see if we're trying to change gears
-                    if (dot2_sqrd < GEARSPEEDMIN && curMagnitude < GEARSPEEDMIN)
+                    if (sideSpeed2 < GEARSPEEDMIN && angularSpeed < GEARSPEEDMIN)
                     //alright, if we're not angularly hosed
                     {
                         //we're not sliding,
                         //if we're trying to hit the gas while reverse, then we want to go forward
-                        if (dot > 0 && _carControl.gearInput <= 0)
+                        if (forwardSpeed > 0 && _carControl.gearInput <= 0)
                             if (throttle > 0 || brake > 0) _carControl.gearInput = 1;
-                        if (dot < 0 && _carControl.gearInput >= 0)
+                        if (forwardSpeed < 0 && _carControl.gearInput >= 0)
                             if (throttle > 0 || brake > 0) _carControl.gearInput = -1;
                     }
             }
@@ -117,14 +117,14 @@ public class CarController : MonoBehaviour
         else
         {
             //reverse doesn't require stop
-            if (dot > GEARSPEEDMIN)
+            if (forwardSpeed > GEARSPEEDMIN)
             {
                 // Unsquared here: forward speed above 0.2 always keeps forward gear.
                 _carControl.gearInput = 1;
                 motorInput = throttle;
                 brakeInput = brake;
             }
-            else if (dot <= GEARSPEEDMIN && brake > GEARSPEEDMIN)
+            else if (forwardSpeed <= GEARSPEEDMIN && brake > GEARSPEEDMIN)
             {
                 // Brake past 0.2 while not moving forward engages reverse, and the brake axis then
                 // drives the motor.
